@@ -1,0 +1,233 @@
+using System;
+
+namespace Interop
+{
+  using System.Text;
+  using System.Xml.Serialization;
+  using System.IO;
+  using System.IO.Pipes;
+  using System.Security.Principal;
+  using System.Runtime.Serialization.Formatters;
+  using System.Runtime.Serialization.Formatters.Binary;
+
+
+  /// <summary>
+  /// class with static methods to serialize an object.
+  /// </summary>
+  public static class Serialize
+  {
+    public static bool ToXMLfile(object _object, string _filename)
+    {
+      bool toReturn = true;
+      try
+      {
+        XmlSerializer _serializer = new XmlSerializer(_object.GetType());
+        FileStream fs = new FileStream(_filename, FileMode.Create);
+        _serializer.Serialize(fs, _object);
+        fs.Close();
+      }
+      catch
+      {
+        toReturn = false;
+      }
+      return toReturn;
+    }
+
+    public static bool ToXMLfile(object _object, string _filename, Type[] _AddTypes)
+    {
+      bool toReturn = true;
+      try
+      {
+        XmlSerializer _serializer = new XmlSerializer(_object.GetType(), _AddTypes);
+        FileStream fs = new FileStream(_filename, FileMode.Create);
+        _serializer.Serialize(fs, _object);
+        fs.Close();
+      }
+      catch
+      {
+        toReturn = false;
+      }
+      return toReturn;
+    }
+
+    public static string ToXMLstring(object _object)
+    {
+      string toReturn = "";
+
+      XmlSerializer _serializer = new XmlSerializer(_object.GetType());
+      MemoryStream ms = new MemoryStream();
+      StreamReader sr = new StreamReader(ms);
+      _serializer.Serialize(ms, _object);
+      ms.Position = 0;
+      toReturn = sr.ReadToEnd();
+      return toReturn;
+    }
+
+    public static bool ToBinaryFile(object _object, string _filename)
+    {
+      bool toReturn = true;
+      try
+      {
+        FileStream fs = new FileStream(_filename, FileMode.Create);
+        BinaryFormatter bf = new BinaryFormatter();
+        bf.Serialize(fs, _object);
+        fs.Close();
+      }
+      catch
+      {
+        toReturn = false;
+      }
+      return toReturn;
+    }
+
+
+  }
+
+
+  /// <summary>
+  /// Class with static methods to Deserialize and Instatiate an object.
+  /// </summary>
+  internal static class Deserialize
+  {
+
+    public static object FromXMLfile(Type _objecttype, string _filename)
+    {
+      object toReturn = new object();
+
+      
+      XmlSerializer _serializer = new XmlSerializer(_objecttype);
+      try
+      {
+        StreamReader _srr = new StreamReader(_filename);
+        toReturn = _serializer.Deserialize(_srr);
+        _srr.Close();
+      }
+      catch
+      {
+        toReturn = null;
+      }
+      return toReturn;
+    }
+
+    public static object FromXMLstring(Type _objecttype, string _xmlstring)
+    {
+      object toReturn = new object();
+
+      XmlSerializer _serializer = new XmlSerializer(_objecttype);
+      try
+      {
+        MemoryStream ms = new MemoryStream();
+        StreamWriter sw = new StreamWriter(ms);
+        sw.Write(_xmlstring);
+        sw.Flush();
+        ms.Position = 0;
+        StreamReader sr = new StreamReader(ms);
+        toReturn = _serializer.Deserialize(sr);
+        sr.Close();
+      }
+      catch
+      {
+        toReturn = null;
+      }
+      return toReturn;
+    }
+
+    public static object FromBinaryFile(string _binaryfile)
+    {
+      object toReturn = new object();
+
+
+      try
+      {
+        FileStream fs = new FileStream(_binaryfile,FileMode.Open);
+        BinaryFormatter bf = new BinaryFormatter();
+        toReturn = bf.Deserialize(fs);
+        fs.Close();
+      }
+      catch
+      {
+        toReturn = null;
+      }
+      return toReturn;
+    }
+  }
+
+  internal class PipeCommandString
+  {
+    /// <summary>
+    /// class for communicating with pipe
+    /// </summary>
+    private Stream ioStream;
+    private UnicodeEncoding streamEncoding;
+
+    /// <summary>
+    ///  constructor
+    /// </summary>
+    /// <param name="ioStream"></param>
+    public PipeCommandString(Stream ioStream)
+    {
+      this.ioStream = ioStream;
+      streamEncoding = new UnicodeEncoding();
+    }
+
+    /// <summary>
+    /// read string from stream
+    /// </summary>
+    /// <returns></returns>
+    public string ReadString()
+    {
+      int len = this.ioStream.ReadByte() * 256;
+      len += this.ioStream.ReadByte();
+      byte[] inBuffer = new byte[len];
+      this.ioStream.Read(inBuffer, 0, len);
+
+      return streamEncoding.GetString(inBuffer);
+    }
+
+    /// <summary>
+    /// write string to stream
+    /// </summary>
+    /// <param name="outString"></param>
+    /// <returns></returns>
+    public int WriteString(string outString)
+    {
+      byte[] outBuffer = this.streamEncoding.GetBytes(outString);
+      int len = outBuffer.Length;
+      if (len > UInt16.MaxValue)
+      {
+        len = (int)UInt16.MaxValue;
+      }
+
+      this.ioStream.WriteByte((byte)(len / 256));
+      this.ioStream.WriteByte((byte)(len & 255));
+      this.ioStream.Write(outBuffer, 0, len);
+      this.ioStream.Flush();
+
+      return outBuffer.Length + 2;
+    }
+  }
+
+  internal static class PipeConnector
+  {
+    /// <summary>
+    /// class for connecting to pipe
+    /// </summary>
+    private const int TIMEOUT = 10000; //10.000ms = 10s
+
+    public static string SendAndReceive(string _pipe, string _sendstring, string _identifier)
+    {
+      string Read = "";
+
+      NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", _pipe, PipeDirection.InOut, PipeOptions.None, TokenImpersonationLevel.Impersonation);
+      pipeStream.Connect(PipeConnector.TIMEOUT);
+      PipeCommandString PipeCommStr = new PipeCommandString(pipeStream);
+      if (PipeCommStr.ReadString() == _identifier)
+      {
+        PipeCommStr.WriteString(_sendstring);
+
+        Read = PipeCommStr.ReadString();
+      }
+      return Read;
+    }
+  }
+}
