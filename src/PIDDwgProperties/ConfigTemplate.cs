@@ -94,7 +94,7 @@ namespace PIDDwgProperties
             }
             else
             {
-                new ConfigTemplate(true);
+                new ConfigTemplate(true, _cFileName);
                 Autodesk.AutoCAD.ApplicationServices.Core.Application.ShowAlertDialog("Die Konfiguration wurde nicht gefunden!" + "\n\n" + "Die Konfiguration wurde unter Verwendung von Standardwerten erzeugt:" + "\n" + _cFileName + "\n\nPassen Sie Konfiguration an, und starten den Befehl erneut!");
                 return null;
 
