@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
+using System.Threading;
 using System.Threading.Tasks;
 using Interop;
 using Xunit;
@@ -55,6 +56,9 @@ namespace Tests
             Assert.True(Serialize.ToBinaryFile(new List<string> { "a", "b" }, file));
 
             Assert.Equal(new[] { "a", "b" }, (List<string>)Deserialize.FromBinaryFile(file));
+
+            Assert.True(Serialize.ToBinaryFile(new FileInfo(file), file));
+            Assert.Null(Deserialize.FromBinaryFile(file));
         }
 
         [Fact]
@@ -90,7 +94,7 @@ namespace Tests
             Assert.Equal(0, rows[1]["Nummer"]);
         }
 
-        /// <summary>plays the other program's end of the pipe: sends its identifier and answers the command in capitals</summary>
+        /// <summary>plays the other program's end of the pipe: sends its identifier and answers the command in capitals, in two chunks</summary>
         private static string Exchange(string _identifier, string _expected)
         {
             string pipe = Guid.NewGuid().ToString("N");
@@ -103,7 +107,11 @@ namespace Tests
                     commands.WriteString(_identifier);
                     if (_identifier == _expected)
                     {
-                        commands.WriteString(commands.ReadString().ToUpperInvariant());
+                        MemoryStream frame = new MemoryStream();
+                        new PipeCommandString(frame).WriteString(commands.ReadString().ToUpperInvariant());
+                        server.Write(frame.ToArray(), 0, 10);
+                        Thread.Sleep(200);
+                        server.Write(frame.ToArray(), 10, (int)frame.Length - 10);
                     }
                 });
                 string answer = PipeConnector.SendAndReceive(pipe, "Zeichnung öffnen", _expected);

@@ -77,7 +77,10 @@ namespace AcObjectExtensions
       ResultBuffer rb = new ResultBuffer();
       foreach (object item in _datas)
       {
-        rb.Add(_Helper.GetTypedValue(item, false, _IntAsDxfCode));
+        if (item != null)
+        {
+          rb.Add(_Helper.GetTypedValue(item, false, _IntAsDxfCode));
+        }
       }
 
       xrecord.Data = rb;

@@ -7,6 +7,7 @@ namespace Interop
   using System.IO;
   using System.IO.Pipes;
   using System.Security.Principal;
+  using System.Runtime.Serialization;
   using System.Runtime.Serialization.Formatters;
   using System.Runtime.Serialization.Formatters.Binary;
 
@@ -22,9 +23,10 @@ namespace Interop
       try
       {
         XmlSerializer _serializer = new XmlSerializer(_object.GetType());
-        FileStream fs = new FileStream(_filename, FileMode.Create);
-        _serializer.Serialize(fs, _object);
-        fs.Close();
+        using (FileStream fs = new FileStream(_filename, FileMode.Create))
+        {
+          _serializer.Serialize(fs, _object);
+        }
       }
       catch
       {
@@ -39,9 +41,10 @@ namespace Interop
       try
       {
         XmlSerializer _serializer = new XmlSerializer(_object.GetType(), _AddTypes);
-        FileStream fs = new FileStream(_filename, FileMode.Create);
-        _serializer.Serialize(fs, _object);
-        fs.Close();
+        using (FileStream fs = new FileStream(_filename, FileMode.Create))
+        {
+          _serializer.Serialize(fs, _object);
+        }
       }
       catch
       {
@@ -68,10 +71,11 @@ namespace Interop
       bool toReturn = true;
       try
       {
-        FileStream fs = new FileStream(_filename, FileMode.Create);
-        BinaryFormatter bf = new BinaryFormatter();
-        bf.Serialize(fs, _object);
-        fs.Close();
+        using (FileStream fs = new FileStream(_filename, FileMode.Create))
+        {
+          BinaryFormatter bf = new BinaryFormatter();
+          bf.Serialize(fs, _object);
+        }
       }
       catch
       {
@@ -98,9 +102,10 @@ namespace Interop
       XmlSerializer _serializer = new XmlSerializer(_objecttype);
       try
       {
-        StreamReader _srr = new StreamReader(_filename);
-        toReturn = _serializer.Deserialize(_srr);
-        _srr.Close();
+        using (StreamReader _srr = new StreamReader(_filename))
+        {
+          toReturn = _serializer.Deserialize(_srr);
+        }
       }
       catch
       {
@@ -139,16 +144,47 @@ namespace Interop
 
       try
       {
-        FileStream fs = new FileStream(_binaryfile,FileMode.Open);
-        BinaryFormatter bf = new BinaryFormatter();
-        toReturn = bf.Deserialize(fs);
-        fs.Close();
+        using (FileStream fs = new FileStream(_binaryfile,FileMode.Open))
+        {
+          BinaryFormatter bf = new BinaryFormatter();
+          bf.Binder = new PlainTypesBinder();
+          toReturn = bf.Deserialize(fs);
+        }
       }
       catch
       {
         toReturn = null;
       }
       return toReturn;
+    }
+
+    /// <summary>
+    /// lets the binary file make only plain values, arrays and lists of them, and the types of this assembly
+    /// </summary>
+    private class PlainTypesBinder : SerializationBinder
+    {
+      public override Type BindToType(string assemblyName, string typeName)
+      {
+        Type type = Type.GetType(typeName + ", " + assemblyName, true);
+        if (!IsPlain(type))
+        {
+          throw new SerializationException("Typ nicht erlaubt: " + type.FullName);
+        }
+        return type;
+      }
+
+      private static bool IsPlain(Type type)
+      {
+        if (type.IsArray)
+        {
+          return IsPlain(type.GetElementType());
+        }
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+        {
+          return IsPlain(type.GetGenericArguments()[0]);
+        }
+        return Type.GetTypeCode(type) != TypeCode.Object || type.Assembly == typeof(Deserialize).Assembly;
+      }
     }
   }
 
@@ -179,7 +215,10 @@ namespace Interop
       int len = this.ioStream.ReadByte() * 256;
       len += this.ioStream.ReadByte();
       byte[] inBuffer = new byte[len];
-      this.ioStream.Read(inBuffer, 0, len);
+      for (int read = 0, count = 1; read < len && count > 0; read += count)
+      {
+        count = this.ioStream.Read(inBuffer, read, len - read);
+      }
 
       return streamEncoding.GetString(inBuffer);
     }
@@ -195,7 +234,7 @@ namespace Interop
       int len = outBuffer.Length;
       if (len > UInt16.MaxValue)
       {
-        len = (int)UInt16.MaxValue;
+        len = (int)UInt16.MaxValue - 1;
       }
 
       this.ioStream.WriteByte((byte)(len / 256));
@@ -203,7 +242,7 @@ namespace Interop
       this.ioStream.Write(outBuffer, 0, len);
       this.ioStream.Flush();
 
-      return outBuffer.Length + 2;
+      return len + 2;
     }
   }
 
@@ -218,14 +257,16 @@ namespace Interop
     {
       string Read = "";
 
-      NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", _pipe, PipeDirection.InOut, PipeOptions.None, TokenImpersonationLevel.Impersonation);
-      pipeStream.Connect(PipeConnector.TIMEOUT);
-      PipeCommandString PipeCommStr = new PipeCommandString(pipeStream);
-      if (PipeCommStr.ReadString() == _identifier)
+      using (NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", _pipe, PipeDirection.InOut, PipeOptions.None, TokenImpersonationLevel.Impersonation))
       {
-        PipeCommStr.WriteString(_sendstring);
+        pipeStream.Connect(PipeConnector.TIMEOUT);
+        PipeCommandString PipeCommStr = new PipeCommandString(pipeStream);
+        if (PipeCommStr.ReadString() == _identifier)
+        {
+          PipeCommStr.WriteString(_sendstring);
 
-        Read = PipeCommStr.ReadString();
+          Read = PipeCommStr.ReadString();
+        }
       }
       return Read;
     }
