@@ -10,7 +10,7 @@ namespace Interop
 {
   public class SimpleDynamicClass
   {
-    private Type _TypeOfOlements;
+    private Type _TypeOfElements;
 
     private object _Daten;
     public object Daten
@@ -21,11 +21,11 @@ namespace Interop
 
     public SimpleDynamicClass(Dictionary<string, Type> _ToSetProperties)
     {
-      _TypeOfOlements = BuildDynamicTypeWithProperties("Daten", _ToSetProperties);
+      _TypeOfElements = BuildDynamicTypeWithProperties("Daten", _ToSetProperties);
 
       Type type = typeof(List<>);
 
-      Type subType = type.MakeGenericType(new Type[] { _TypeOfOlements });
+      Type subType = type.MakeGenericType(new Type[] { _TypeOfElements });
 
 
       ConstructorInfo info = subType.GetConstructor(new Type[] { });
@@ -37,14 +37,13 @@ namespace Interop
     {
       try
       {
-        object value = Activator.CreateInstance(_TypeOfOlements);
+        object value = Activator.CreateInstance(_TypeOfElements);
 
         foreach (KeyValuePair<string, object> pair in _ToSetPropertyValues)
         {
           try
           {
-            _TypeOfOlements.GetMembers();
-            _TypeOfOlements.InvokeMember(pair.Key, BindingFlags.SetProperty, null, value, new object[] { pair.Value });
+            _TypeOfElements.InvokeMember(pair.Key, BindingFlags.SetProperty, null, value, new object[] { pair.Value });
           }
           catch
           {
@@ -72,13 +71,13 @@ namespace Interop
       PropertyInfo property = enumerator.GetType().GetProperty("Current");
       while ((bool)info.Invoke(enumerator, null))
       {
-        object tem = property.GetValue(enumerator, null);
-        Dictionary<string, object> Add = new Dictionary<string, object>();
-        foreach (PropertyInfo item in _TypeOfOlements.GetProperties())
+        object element = property.GetValue(enumerator, null);
+        Dictionary<string, object> properties = new Dictionary<string, object>();
+        foreach (PropertyInfo item in _TypeOfElements.GetProperties())
         {
-          Add.Add(item.Name, item.GetValue(tem, null));
+          properties.Add(item.Name, item.GetValue(element, null));
         }
-        toReturn.Add(toReturn.Count,Add);
+        toReturn.Add(toReturn.Count,properties);
       }
 
       return toReturn;
