@@ -1,6 +1,5 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using _Helper = AcObjectExtensions.Helper;
 using Autodesk.AutoCAD.ApplicationServices;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -29,7 +28,7 @@ namespace AcObjectExtensions
       {
         if (item != null)
         {
-          rb.Add(_Helper.GetTypedValue(item, false, 90));
+          rb.Add(GetTypedValue(item, false, 90));
         }
       }
 
@@ -79,7 +78,7 @@ namespace AcObjectExtensions
       {
         if (item != null)
         {
-          rb.Add(_Helper.GetTypedValue(item, false, _IntAsDxfCode));
+          rb.Add(GetTypedValue(item, false, _IntAsDxfCode));
         }
       }
 
