@@ -188,11 +188,11 @@ namespace Interop
     }
   }
 
+  /// <summary>
+  /// class for communicating with pipe
+  /// </summary>
   internal class PipeCommandString
   {
-    /// <summary>
-    /// class for communicating with pipe
-    /// </summary>
     private Stream ioStream;
     private UnicodeEncoding streamEncoding;
 
@@ -234,7 +234,7 @@ namespace Interop
       int len = outBuffer.Length;
       if (len > UInt16.MaxValue)
       {
-        len = (int)UInt16.MaxValue - 1;
+        len = UInt16.MaxValue - 1;
       }
 
       this.ioStream.WriteByte((byte)(len / 256));
@@ -246,11 +246,11 @@ namespace Interop
     }
   }
 
+  /// <summary>
+  /// class for connecting to pipe
+  /// </summary>
   internal static class PipeConnector
   {
-    /// <summary>
-    /// class for connecting to pipe
-    /// </summary>
     private const int TIMEOUT = 10000; //10.000ms = 10s
 
     public static string SendAndReceive(string _pipe, string _sendstring, string _identifier)
